@@ -163,7 +163,7 @@ public class UIController : MonoBehaviour
         // Skills are blocked while walking, while another skill is running, and in empty slots.
         if (GameController.canAttack && !GameController.isSkill && GameVarriables._skillUse[btn._index]>=0)
         {
-            SkillData itemSkill = CSVReader.MySkill[btn._index];
+            SkillData itemSkill = CSVReader.MySkill[GameVarriables._skillUse[btn._index]];
             btn._time = itemSkill._coolDown;
             btn.ActiveButton();
             _gameController.MakeItemSupport(GameVarriables._skillUse[btn._index]);
