@@ -337,6 +337,7 @@ namespace UnityEngine
         // Clears every object, timer and tween, for a fresh start of the game in the same process.
         public static void Reset()
         {
+            foreach (GameObject root in roots.ToArray()) DestroyNow(root);
             roots.Clear();
             behaviours.Clear();
             timers.Clear();
