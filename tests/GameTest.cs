@@ -16,6 +16,8 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        AudioController.SetCategoryVolume("Music", 1);
+        AudioController.SetCategoryVolume("Sound", 1);
         Console.SetOut(Out);
         ES2.Folder = SaveDir;
         FreshState();
