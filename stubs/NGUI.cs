@@ -26,17 +26,13 @@ public class UIGrid : MonoBehaviour
     public int maxPerLine;
     public float cellWidth = 200, cellHeight = 200;
 
-    // Lays the children out in cells, maxPerLine to a line (0: one line).
+    // Lays the children out in rows of maxPerLine cells (0: one row).
     public void Reposition()
     {
         int i = 0;
         foreach (Transform t in transform)
         {
-            int along = maxPerLine > 0 ? i % maxPerLine : i;
-            int across = maxPerLine > 0 ? i / maxPerLine : 0;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(along * cellWidth, -across * cellHeight, 0)
-                : new Vector3(across * cellWidth, -along * cellHeight, 0);
+            t.localPosition = maxPerLine > 0 ? new Vector3(i % maxPerLine * cellWidth, -(i / maxPerLine) * cellHeight, 0) : new Vector3(i * cellWidth, 0, 0);
             i++;
         }
     }

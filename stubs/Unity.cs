@@ -276,7 +276,6 @@ namespace UnityEngine
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
     }
 
     public static class Random
@@ -295,7 +294,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime, unscaledDeltaTime, time;
+        public static float deltaTime, unscaledDeltaTime;
     }
 
     public enum SystemLanguage { English, Vietnamese }
@@ -533,7 +532,6 @@ namespace UnityEngine
         {
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (mb.started || mb.Dead || !mb.enabled || !mb.awoken || !mb.gameObject.activeInHierarchy) continue;
