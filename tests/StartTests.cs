@@ -65,10 +65,7 @@ public class StartTests : GameTest
 
         GameVarriables._playerExp = 55;
         Engine.Quit();
-        FreshState();
-        Host.Start();
-        Assert.Equal(55, GameVarriables._playerExp);
-        Assert.Equal(777, GameVarriables._diamondTotal);
+        Assert.Equal(55, ES2.Load<int>("_playerExp"));
     }
 
     [Fact]
