@@ -193,12 +193,16 @@ public class BattleTests : GameTest
         Run("wait 0.1");
         Assert.True(GameController.isPetAngry);
         Assert.Equal(1, All<UIController>()[0]._angryBar.fillAmount);
+        float petX = Host.Find("Pet1").transform.position.x;
+        Printed();
         Run("tap UltimateButton.OnClick", "wait 0.6");
+        Assert.Equal(petX, Player().transform.position.x, 3);
         Assert.True(GameController.isSkill);
         Assert.Equal(0, UIController._angryValue);
         Assert.True(Exists("PigUltimate(Clone)") && !Exists("Pet1"));
         Run("wait 2.7");
         Assert.Equal(870, enemy._health, 2);
+        Assert.DoesNotContain("[sound] Harm", Printed());
         Assert.False(GameController.isSkill);
         Assert.True(Exists("Pet1") && !Exists("PigUltimate(Clone)"));
 
