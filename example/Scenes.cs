@@ -351,8 +351,7 @@ public static class Scenes
         var info = Obj(name, parent).AddComponent<UIInfoItemWeapon>();
         info.arrMaskSkills = new GameObject[2];
         info._uiLevelUp = Effect("LevelUpEffect");
-        info._unlockSkill = Prefab("UnlockSkill");
-        info._unlockSkill.AddComponent<UnlockSkillUI>();
+        info._unlockSkill = UnlockSkill();
         return info;
     }
 
@@ -360,9 +359,16 @@ public static class Scenes
     {
         var info = Obj(name, parent).AddComponent<UIInfoItemSkill>();
         info._uiLevelUp = Effect("LevelUpEffect");
-        info._unlockSkill = Prefab("UnlockSkill");
-        info._unlockSkill.AddComponent<UnlockSkillUI>();
+        info._unlockSkill = UnlockSkill();
         return info;
+    }
+
+    // The popup that a weapon or skill level-up unlocks.
+    static GameObject UnlockSkill()
+    {
+        GameObject popup = Prefab("UnlockSkill");
+        popup.AddComponent<UnlockSkillUI>();
+        return popup;
     }
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true)
