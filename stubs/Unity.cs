@@ -43,11 +43,11 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? ((Component)target).gameObject;
             go.transform.root.gameObject.keep = true;
         }
-        // Returns an array of the asked type, as the engine does, so callers may cast it.
+        // Active objects only, in an array of the asked type, as the engine does, so callers may cast it.
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
-            foreach (GameObject go in Engine.SceneObjects(false))
+            foreach (GameObject go in Engine.SceneObjects(true))
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c)) found.Add(c);
             Array arr = Array.CreateInstance(type, found.Count);
@@ -364,7 +364,7 @@ namespace UnityEngine
         }
 
         // Builds a scene in place of the scene file: objects made in build are woken once it ends.
-        public static void Build(Action build)
+        internal static void Build(Action build)
         {
             building = true;
             try { build(); }
