@@ -2,6 +2,7 @@
 //   tap TARGET.METHOD [ARGS]  calls a public method, as the button wired to it would
 //   wait SECONDS              runs frames
 //   show                      prints each active UILabel and tk2dTextMesh
+//   pause                     sends the game to the background and back
 using System;
 using System.Globalization;
 using System.Linq;
@@ -42,8 +43,12 @@ public static class Host
                     if (go.GetComponent<tk2dTextMesh>() != null) Console.WriteLine(go.name + ": " + go.GetComponent<tk2dTextMesh>().text);
                 }
                 break;
+            case "pause":
+                Engine.ApplicationPause(true);
+                Engine.ApplicationPause(false);
+                break;
             default:
-                Console.WriteLine("commands: tap TARGET.METHOD [ARGS], wait SECONDS, show");
+                Console.WriteLine("commands: tap TARGET.METHOD [ARGS], wait SECONDS, show, pause");
                 break;
         }
     }

@@ -34,7 +34,9 @@ public class CharacterWeaponAndSkill : MonoBehaviour {
 		}
 	}
 
+	// Opening a type's weapons clears its badge.
 	public void ShowWeapon(int type){
+		GameVarriables._arrNotiWeapon[type] = false;
 		_weaponController.typeTab = type;
 		_weaponController.gameObject.SetActive(true);
 		_weaponController.InstanceBulletButton(type);

@@ -415,6 +415,8 @@ public class MapTests : GameTest
         GameVarriables.levelBullet[5] = 9;
         Engine.Frame(0);
         Assert.All(map._arrNoti, n => Assert.True(n.activeSelf));
+        Run("tap UISelectMapController.ShowWeaponDialog", "tap Equipment.ShowWeapon 2");
+        Assert.False(map._arrNoti[2].activeSelf);
 
         GameVarriables._playerGold = 1234;
         Printed();
