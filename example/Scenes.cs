@@ -318,6 +318,8 @@ public static class Scenes
         pause._type = type;
         pause._slideVolume = Slider(pause.gameObject, pause.ChangeVolume);
         pause._effReborn = Effect("RebornEffect");
+        pause._btnbuyPet = Obj("BuyPetButton", pause.gameObject);
+        pause._btnbuyPet.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => InappController.BuyProductID(InappController._chickenWarrior)));
         return pause.gameObject;
     }
 

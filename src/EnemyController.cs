@@ -3,8 +3,8 @@ using DG.Tweening;
 
 /// <summary>
 /// One enemy of the stage. While the fight is on it shoots the hero every _attackTime seconds; the
-/// hero's hits tween its health down, and at 0 it gives its exp and coin, drops its props and lets
-/// the hero walk on.
+/// hero's hits tween its health down, and at 0 it gives its exp and coin, drops its props, ends the
+/// fight and lets the hero walk on. Hits count only while the fight is on.
 /// </summary>
 public class EnemyController : MonoBehaviour {
 
@@ -55,6 +55,12 @@ public class EnemyController : MonoBehaviour {
 		_bulletFly = bullet;
 		_tweenBullet = bullet.transform.DOMove(player.transform.position, 1f).SetEase(Ease.Linear).OnComplete(() => {
 			Destroy(bullet);
+			// The turtle's shell, while it is on the hero, takes the hit.
+			TurtleOld[] shells = FindObjectsOfType(typeof(TurtleOld)) as TurtleOld[];
+			if(shells.Length > 0){
+				shells[0].ActiveCollision();
+				return;
+			}
 			player.DamagePlayer(_damage);
 			if(_drain > 0){
 				player.LostHeal(_drain);
@@ -82,7 +88,7 @@ public class EnemyController : MonoBehaviour {
 	}
 
 	public void DamageEnemy(float damage){
-		if(_isDead)
+		if(_isDead || !GameController.canAttack)
 			return;
 		tweenHealth.Complete();
 		float healthLeft = Mathf.Max(_health - damage, 0);
@@ -93,7 +99,10 @@ public class EnemyController : MonoBehaviour {
 		}
 		_isDead = true;
 		_isAttack = false;
+		GameController.canAttack = false;
 		CancelAttackBullet();
+		foreach(TurtleOld shell in FindObjectsOfType(typeof(TurtleOld)) as TurtleOld[])
+			shell.DestroyThis();
 		_animator.state.SetAnimation(0, "death", false);
 		_gameController._player.MakeTextExpAndCoin(_exp, _coin);
 		// Props in the order of their animations: gold, exp, then the boss's chest.

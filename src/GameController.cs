@@ -28,6 +28,8 @@ public class GameController : MonoBehaviour {
 	public GameObject[] _arrSkill;
 
 	List<BulletData> _arrMyBullet = new List<BulletData>();
+	// The angry state last passed on to the pet.
+	bool? _petAngry;
 
 	void Awake(){
 		_expInMap = 0;
@@ -103,8 +105,14 @@ public class GameController : MonoBehaviour {
 			Destroy(bullet);
 	}
 
+	/// <summary>
+	/// Asked every frame; only a change is passed on, so the pet's angry animation plays. A hidden
+	/// pet gets it once it is back.
+	/// </summary>
 	public void ActiveUltimate(bool active){
-		if(_player._pet != null)
-			_player._pet.SendMessage("ActiveUltimate", active);
+		if(_player._pet == null || !_player._pet.activeInHierarchy || _petAngry == active)
+			return;
+		_petAngry = active;
+		_player._pet.SendMessage("ActiveUltimate", active);
 	}
 }

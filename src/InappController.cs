@@ -34,7 +34,11 @@ public class InappController : MonoBehaviour {
 			GameVarriables._diamondTotal += 1500;
 		else if(productId == _3500Diamond)
 			GameVarriables._diamondTotal += 3500;
-		// The map screen shows the new amounts, and grants the bird itself.
+		// The screen the bird was bought on grants it: an open pause dialog, or the map, which also
+		// shows the new amounts.
+		if(productId == _chickenWarrior)
+			foreach(PauseDialog pause in FindObjectsOfType(typeof(PauseDialog)) as PauseDialog[])
+				pause.BuyPet();
 		foreach(UISelectMapController map in FindObjectsOfType(typeof(UISelectMapController)) as UISelectMapController[]){
 			if(productId == _chickenWarrior)
 				map.BuyBirdSuccess();

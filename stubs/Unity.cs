@@ -118,9 +118,10 @@ namespace UnityEngine
             return c;
         }
 
-        // Calls the named method on every script of this object that has it.
+        // Calls the named method on every script of this object that has it; an inactive object gets none.
         public void SendMessage(string methodName, object value)
         {
+            if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour mb) Engine.Call(mb, methodName, value);
         }

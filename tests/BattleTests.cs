@@ -214,22 +214,37 @@ public class BattleTests : GameTest
         Assert.Same(Player().transform, Host.Find("TurtleShell(Clone)").transform.parent);
         Run("wait 1.1");
         Assert.False(GameController.isSkill);
+        // The shell takes the enemy's shots and ends with that enemy.
+        float health = Player()._health;
+        Run("wait 3");
+        Assert.Equal(health, Player()._health);
+        Assert.DoesNotContain("[sound] Harm", Printed());
+        Enemy(0)._health = 1;
+        Run("tap Attack1.OnClick", "wait 0.6");
+        Assert.True(Exists("Pet2") && !Exists("TurtleShell(Clone)"));
         Assert.DoesNotContain("Exception", Printed());
     }
 
     [Fact]
     public void LosingOpensGameOverAndRebornGoesOn()
     {
+        GameVarriables._skillUse = new[] { 2, -1 };
         Arrive();
         var player = Player();
+        var enemy = Enemy(0);
         player._health = 1;
-        Run("tap Attack3.OnClick", "wait 3");
+        enemy._health = 1;
+        Run("tap Skill1.OnClick", "wait 3");
         Assert.Equal("death1", player._animator.state.ToString());
         Assert.False(GameController.canAttack);
         Assert.True(Host.Find("GameOverDialog").activeSelf);
         Assert.False(Exists("Shot(Clone)") || Exists("EnemyShot(Clone)"));
         Run("wait 1");
         Assert.Equal("death2", player._animator.state.ToString());
+        // The rocket lands after the death: no kill, no reward, no walk.
+        Assert.Equal(1, enemy._health);
+        Assert.Equal(0, GameController._expInMap);
+        Assert.Equal(0.04f, player.transform.position.x, 3);
 
         Run("tap GameOverDialog.ResumeReborn");
         Assert.Equal(player._healthMax, player._health);
@@ -238,6 +253,12 @@ public class BattleTests : GameTest
         Printed();
         Run("wait 3");
         Assert.Contains("[sound] Harm", Printed());
+        // The kill ends the fight: a shot after it spends no mana.
+        Run("tap Attack1.OnClick", "wait 0.6");
+        Assert.False(GameController.canAttack);
+        float mana = player._mana;
+        Run("tap Attack2.OnClick");
+        Assert.Equal(mana, player._mana);
         Run("tap UIController.ShowGameOver", "tap GameOverDialog.BackMenu");
         Assert.Contains("[scene] SelectMap", Printed());
     }
@@ -262,8 +283,16 @@ public class BattleTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.False(pause.activeSelf);
 
-        GameVarriables._levelPet[0] = 0;
-        Run("tap UIController.ShowDialogPause");
+        // The pet's buy button asks the store; only a paid purchase grants the bird.
+        Run("tap UIController.ShowDialogPause", "tap BuyPetButton.OnClick");
+        Assert.Contains("[store] chicken_warrior: not paid", Printed());
+        Assert.Equal(-1, GameVarriables._levelPet[0]);
+        AppStore.Paid = true;
+        Run("tap BuyPetButton.OnClick");
+        Assert.Equal(0, GameVarriables._levelPet[0]);
+        Assert.Equal(600, GameVarriables._diamondTotal);
+        Assert.False(pause.GetComponent<PauseDialog>()._btnbuyPet.activeSelf);
+        Run("tap PauseDialog.Resume", "tap UIController.ShowDialogPause");
         Assert.False(pause.GetComponent<PauseDialog>()._btnbuyPet.activeSelf);
         Run("tap PauseDialog.BackMenu");
         Assert.Contains("[scene] SelectMap", Printed());
