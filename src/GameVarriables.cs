@@ -7,7 +7,8 @@ using UnityEngine;
 public class GameVarriables {
 	public static int countAds = 0;
 	public static int firstChar = 0;
-	public static bool isRate = true;
+	// Set once the player has rated.
+	public static bool isRate = false;
 	public static bool isSound = true;
 	public static bool isStory = false;
 	public static bool NotiChar = false;

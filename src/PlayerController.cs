@@ -407,6 +407,9 @@ public class PlayerController : MonoBehaviour
 
     public void RestoreHealth(float healthL)//Hồi máu
     {
+        // A running drain tween would overwrite the heal, so it is finished first.
+        if (tweenHealth != null)
+            tweenHealth.Complete();
         _health += healthL;
         if (_health >= _healthMax)
             _health = _healthMax;

@@ -49,7 +49,7 @@ public class ScrollMapController : MonoBehaviour {
 
         // Shifts the grid so the panel of the highest unlocked level is in view; each panel covers
         // 7 levels, so level 15 selects panel 2.
-        _grid.transform.localPosition = new Vector3(_grid.transform.localPosition.x - _arrPanelStage[GameVarriables._gameLevelUnlock / 7].transform.localPosition.x, _grid.transform.localPosition.z, 0f);
+        _grid.transform.localPosition = new Vector3(_grid.transform.localPosition.x - _arrPanelStage[GameVarriables._gameLevelUnlock / 7].transform.localPosition.x, _grid.transform.localPosition.y, 0f);
         _grid.GetComponent<UICenterOnChild>().onCenter += OnCenterPanelMap;
     }
 

@@ -33,6 +33,7 @@ public class SelectSkillController : MonoBehaviour {
         _usedItem.transform.parent = _scroll.transform;
         _usedItem.GetComponent<UISprite>().enabled = true;
         _selectIcon.transform.parent = _scroll.transform;
+        _usedItem2.transform.parent = _scroll.transform;
         foreach(Transform item in _grid1.transform)
         {
             GameObject.Destroy(item.gameObject);
@@ -127,7 +128,7 @@ public class SelectSkillController : MonoBehaviour {
             if(tab == 0){
                 if(_usedItem != null)
                 {
-                    if(GameVarriables._skillUse[type] >= 0)
+                    if(GameVarriables._skillUse[_type] >= 0)
                     {
                         // Puts this slot's marker on the button given by index, offset 28 right
                         // and up; the marker for the other slot goes on that slot's skill.
@@ -145,10 +146,10 @@ public class SelectSkillController : MonoBehaviour {
                 }
                 if (_usedItem2 != null)
                 {
-                    // Selects the other slot: 1 when type is 0, else 0.
-                    if (GameVarriables._skillUse[type == 0 ? 1 : 0] >= 0)
+                    // Selects the other slot: 1 when _type is 0, else 0.
+                    if (GameVarriables._skillUse[_type == 0 ? 1 : 0] >= 0)
                     {
-                        _usedItem2.transform.parent = arrButton[GameVarriables._skillUse[type == 0 ? 1 : 0]].transform;
+                        _usedItem2.transform.parent = arrButton[GameVarriables._skillUse[_type == 0 ? 1 : 0]].transform;
                         _usedItem2.transform.localPosition = Vector3.zero;
                         _usedItem2.transform.localPosition = new Vector3(_usedItem2.transform.localPosition.x + 28f, _usedItem2.transform.localPosition.y + 28f, 0f);
                         _usedItem2.GetComponent<UISprite>().enabled = true;
@@ -174,7 +175,7 @@ public class SelectSkillController : MonoBehaviour {
             }
             _tabInfo[tab]._nametxt = _skillData._name;
             _tabInfo[tab]._iconName = GameVarriables._nameIconSkill[index];
-            _tabInfo[tab]._type = type;
+            _tabInfo[tab]._type = _type;
             _tabInfo[tab]._index = index;
             _tabInfo[tab]._desTxt = _skillData._des;
             _tabInfo[tab]._coolDown = _skillData._coolDown;

@@ -33,14 +33,14 @@ public class SlowTool : MonoBehaviour {
 	}
 
 	void CompleteAnim(Spine.AnimationState state, int index, int loopCount){
-		// Type 1 lifts 2 units and loops "chihuan_2" for 5 s after its intro; every other
-		// completion destroys the object at once.
+		// Type 1 lifts 2 units and loops "chihuan_2" for 5 s after its intro; any other type is
+		// destroyed at its animation's end.
 		if (type == 1 && state.ToString () == "chihuan_1") {
 			_gameController._currentEnemy.SlowEnemy (5, 0.5f);
 			transform.position = new Vector3 (transform.position.x, transform.position.y + 2, transform.position.z);
 			_animator.state.SetAnimation (0, "chihuan_2", true);
 			Destroy (this.gameObject,5);
-		} else {
+		} else if (type != 1) {
 			Destroy (this.gameObject);
 		}
 	}

@@ -127,25 +127,25 @@ public class UIInfoItemWeapon : MonoBehaviour {
 		// Level 9 is the cap; at 9 the upgrade button hides and UpgradeWeapon does nothing.
 		if(GameVarriables.levelBullet[_type *15 + _index]  < 9)
 		{
-			if(_costUpgradeSkill != null)
+			// The price is worked out even on a panel without a cost label, as UpgradeWeapon charges it.
+			if(GameVarriables.levelBullet[_type *15 + _index] < 6)
 			{
-				if(GameVarriables.levelBullet[_type *15 + _index] < 6)
-				{
-					// Levels 0-5 cost coins: base price times a weapon multiplier (1 for index 0,
-					// else index+0.6), rounded down to tens. Example: base 500, index 2 gives
-					// 500*2.6 = 1300.
-					costUpgardeBullet = (int)(GameVarriables._priceUpgrade[_type][GameVarriables.levelBullet[_type *15 + _index]] * (_index == 0 ? 1 : _index + .6f) / 10)*10;
+				// Levels 0-5 cost coins: base price times a weapon multiplier (1 for index 0,
+				// else index+0.6), rounded down to tens. Example: base 500, index 2 gives
+				// 500*2.6 = 1300.
+				costUpgardeBullet = (int)(GameVarriables._priceUpgrade[_type][GameVarriables.levelBullet[_type *15 + _index]] * (_index == 0 ? 1 : _index + .6f) / 10)*10;
+				if(_costUpgradeSkill != null)
 					_iconCostUpgrade.spriteName = "sc_icon_jinbi";
-				}
-				else
-				{
-					// Levels 6-8 cost gems: base price plus 5 per weapon index.
-					costUpgardeBullet = GameVarriables._priceUpgrade[_type][GameVarriables.levelBullet[_type *15 + _index]] + _index*5;
-					_iconCostUpgrade.spriteName = "sc_icon_zuanshi";
-				}
-				
-				_costUpgradeSkill.text = costUpgardeBullet + string.Empty;
 			}
+			else
+			{
+				// Levels 6-8 cost gems: base price plus 5 per weapon index.
+				costUpgardeBullet = GameVarriables._priceUpgrade[_type][GameVarriables.levelBullet[_type *15 + _index]] + _index*5;
+				if(_costUpgradeSkill != null)
+					_iconCostUpgrade.spriteName = "sc_icon_zuanshi";
+			}
+			if(_costUpgradeSkill != null)
+				_costUpgradeSkill.text = costUpgardeBullet + string.Empty;
 			if(_btnUpgrade != null)
 			{
 				_btnUpgrade.SetActive(true);

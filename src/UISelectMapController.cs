@@ -389,7 +389,7 @@ public class UISelectMapController : MonoBehaviour {
 	{
 		_charDialog.GetComponent<CharacterControllerDialog>().RefreshChar();
 		_changeCharDialog.SetActive(false);
-		RefreshChar();
+		ShowAllObject2();
 		_weaponAndSkill.Refresh();
 	}
 	#endregion

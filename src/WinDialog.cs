@@ -34,9 +34,9 @@ public class WinDialog : MonoBehaviour {
 	}
 
 	private void ShowAds(){
-		// The rate prompt comes every 5th win once level 3 is unlocked; otherwise a full ad shows
-		// on every 2nd win past level 5.
-		if(GameVarriables.countAds % 5 == 0 && GameVarriables._gameLevelUnlock >= 3 && GameVarriables.isRate){
+		// The rate prompt comes every 5th win once level 3 is unlocked, until the player rates;
+		// otherwise a full ad shows on every 2nd win past level 5.
+		if(GameVarriables.countAds % 5 == 0 && GameVarriables._gameLevelUnlock >= 3 && !GameVarriables.isRate){
 			UniRate.Instance.PromptIfNetworkAvailable();
 		}
 		else if(GameVarriables._gameLevelUnlock > 5 && GameVarriables.countAds % 2 == 0)

@@ -143,6 +143,13 @@ public class BattleTests : GameTest
         Assert.False(win._itemDrop.activeSelf);
         Run("wait 1.1");
         Assert.Contains("[rate] Rate this game?", Printed());
+
+        ui._winDialog.SetActive(false);
+        GameVarriables.countAds = 9;
+        GameVarriables.isRate = true;
+        ui.ShowWin();
+        Run("wait 1.1");
+        Assert.DoesNotContain("[rate] Rate this game?", Printed());
     }
 
     [Fact]
@@ -170,8 +177,10 @@ public class BattleTests : GameTest
         Run("tap Skill2.OnClick");
         Assert.False(Exists("IceAge(Clone)"));
         GameController.isSkill = false;
+        // A hit of 2 whose drain is still running when the heal lands.
+        player.DamagePlayer(player._armor + 2);
         Run("tap Skill2.OnClick", "wait 0.6");
-        Assert.Equal(10 + player._healthMax * 0.4f, player._health, 3);
+        Assert.Equal(8 + player._healthMax * 0.4f, player._health, 3);
         Assert.Equal(30, Find<CountDownButton>("Skill2")._time);
         Run("wait 1.1");
         Printed();

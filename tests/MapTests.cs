@@ -112,7 +112,11 @@ public class MapTests : GameTest
         GameVarriables._levelPlayer = 2;
         GameVarriables._playerExp = 300;
         Host.Start("SelectMap");
+        var map = Map();
+        var hidden = new GameObject("HiddenByChange");
+        map.ObjectNonNgui2.Add(hidden);
         Run("tap UISelectMapController.ShowCharDialog", "tap UISelectMapController.ChangeCharacter");
+        Assert.False(hidden.activeSelf);
         var change = All<SelectCharDialog>()[0];
         Assert.True(change.arrTick[0].activeSelf);
         Assert.False(change.arrLabeUnlock[1].activeSelf);
@@ -123,7 +127,7 @@ public class MapTests : GameTest
         Run("tap ChangeCharDialog.ChoiceChar2", "tap UISelectMapController.CloseChangeCharacter");
         Assert.Equal(1, GameVarriables._choiceChar);
         Assert.True(change.arrTick[1].activeSelf);
-        var map = Map();
+        Assert.True(hidden.activeSelf);
         Assert.True(map._char[1].activeSelf && !map._char[0].activeSelf);
         Assert.Equal("3", map._levelTxt[0].text);
         Assert.Equal((300 - 100 - 115) / 132f, map._expBar[0].value, 3);
@@ -227,6 +231,15 @@ public class MapTests : GameTest
         Run("tap WeaponInfo.UpgradeWeapon");
         Assert.False(info._btnUpgrade.activeSelf);
         Assert.Equal(9, GameVarriables.levelBullet[0]);
+
+        // A panel without a cost label still charges the level's price.
+        info._costUpgradeSkill = null;
+        GameVarriables.levelBullet[0] = 0;
+        GameVarriables._playerGold = 400;
+        weapons.ShowInfo(0, 0, 0);
+        Run("tap WeaponInfo.UpgradeWeapon");
+        Assert.Equal(0, GameVarriables.levelBullet[0]);
+        Assert.Equal(400, GameVarriables._playerGold);
     }
 
     [Fact]
@@ -254,6 +267,10 @@ public class MapTests : GameTest
 
         skills.ShowInfo(1, 1, 5);
         Run("tap SkillPreview.Equip");
+        Assert.Equal(5, GameVarriables._skillUse[1]);
+        skills.ShowInfo(1, 0, 6);
+        Run("tap SkillPreview.Equip");
+        Assert.Equal(6, GameVarriables._skillUse[0]);
         Assert.Equal(5, GameVarriables._skillUse[1]);
 
         GameVarriables._diamondTotal = 10;
