@@ -338,8 +338,8 @@ public class UISelectMapController : MonoBehaviour {
 		{
 			_birdNoti.SetActive(false);
 		}
-		ItemSelectMap[] a  = FindObjectsOfType(typeof(ItemSelectMap)) as ItemSelectMap[];
-		foreach(ItemSelectMap item in a)
+		ItemSelectMap[] items = FindObjectsOfType(typeof(ItemSelectMap)) as ItemSelectMap[];
+		foreach(ItemSelectMap item in items)
 		{
 			item.Refresh();
 		}
